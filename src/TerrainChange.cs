@@ -1,0 +1,6 @@
+using UnityEngine;
+
+//地形转换
+public class TerrainChange : MonoBehaviour
+{
+}

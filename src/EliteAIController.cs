@@ -14,7 +14,7 @@ public class EliteAIController : MonoBehaviour
 
     // Update is called once per frame
     void Update () {
-        if (GetComponent<Character>().isDead)
+        if (!GetComponent<Character>().isDead)
         {
             if (traget == null)
             {

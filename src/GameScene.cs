@@ -87,6 +87,10 @@ public class GameScene : MonoBehaviour
     //复活功能
     public void resurclick()
     {
+        resur();
+        Tool.isUseResuger = true;//本回合复活已用
+        Player.GetComponent<PlayerCntroller>().Resurobject.SetActive(false);
+        Time.timeScale = 1;
     }
     void resur()//复活
     {

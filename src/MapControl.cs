@@ -33,6 +33,7 @@ public class MapControl : MonoBehaviour {
         }
         mapList[number].SetActive(true);//再开启要用的map
         lastone = number;
+        PlayerPrefs.SetInt("map", number);//记住选的map
         Tool.CreateList(mapList[number].transform.Find("point").gameObject, Tool.MovePointList);//传入描点
     }
    

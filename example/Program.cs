@@ -2,6 +2,7 @@
 using System;
 
 Scene scene = new Scene();
+scene.Command("wait 0.1", Console.Out);
 Console.WriteLine("Commands: tap NAME, type TEXT, swipe DX DY, wait SECONDS, show.");
 scene.Command("show", Console.Out);
 string line;

@@ -114,10 +114,10 @@ public class RoundTests : GameTest
         Open();
         Do("tap Play", "wait 1");
         GameObject label = Get(scene.world, "Names/1");
-        Assert.Equal((Vector2)scene.opponents[0].transform.position + new Vector2(0, 0.7f), (Vector2)label.transform.position);
+        Assert.Equal((Vector2)(scene.opponents[0].transform.position + new Vector3(0, 0.7f, 0)), (Vector2)label.transform.position);
         scene.opponents[0].SendMessage("BecomeBigger", 4);
         Engine.Frame();
-        Assert.Equal((Vector2)scene.opponents[0].transform.position + new Vector2(0, 0.9f), (Vector2)label.transform.position);
+        Assert.Equal((Vector2)(scene.opponents[0].transform.position + new Vector3(0, 0.9f, 0)), (Vector2)label.transform.position);
     }
 
     [Fact]

@@ -70,15 +70,7 @@ namespace UnityEngine
                 {
                     if (now)
                     {
-                        if (!script.awoken)
-                        {
-                            script.awoken = true;
-                            script.Call("Awake");
-                        }
-                        if (script.enabled && live)
-                        {
-                            script.Call("OnEnable");
-                        }
+                        Wake(script);
                     }
                     else
                     {
@@ -115,14 +107,23 @@ namespace UnityEngine
             components.Add(component);
             if (live && component is MonoBehaviour script)
             {
-                script.awoken = true;
-                script.Call("Awake");
-                if (script.enabled && live)
-                {
-                    script.Call("OnEnable");
-                }
+                Wake(script);
             }
             return component;
+        }
+
+        // Awake once, then OnEnable while the script is enabled and the object still active.
+        void Wake(MonoBehaviour script)
+        {
+            if (!script.awoken)
+            {
+                script.awoken = true;
+                script.Call("Awake");
+            }
+            if (script.enabled && live)
+            {
+                script.Call("OnEnable");
+            }
         }
 
         public T GetComponent<T>() where T : Component

@@ -47,8 +47,9 @@ static class AStar {
 
                     if (!openSet.Contains(node)) {
                         openSet.Add(node);
-                        openSet.UpdateItem(node);
                     }
+                    // A cheaper route to an open node moves it up the heap.
+                    openSet.UpdateItem(node);
                 }
             }
         }

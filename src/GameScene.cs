@@ -21,6 +21,7 @@ public class GameScene : MonoBehaviour
     {
         timecount.sprite = Resources.Load<Sprite>("FightUsing/3@2x");
         timecount.SetNativeSize();
+        time = 3;//倒计时从头开始
         StartCoroutine(timeCounting());//倒计时协程
         StartCoroutine(handTips());
         Player.GetComponent<Character>().enabled = true;

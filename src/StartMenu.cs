@@ -72,10 +72,9 @@ public class StartMenu : MonoBehaviour
         // Brings the time scale back to 1 each time this menu opens.
         Time.timeScale = 1;
         Show();
-        ChangeCharacterColor();
-        // wincount is read after ChangeCharacterColor, so the colour check on enable uses the
-        // value read the last time this menu opened.
+        // wincount is read first, so the colour check on enable uses the stored wins.
         wincount = PlayerPrefs.GetInt("win", 0);
+        ChangeCharacterColor();
     }
     public void Show()
     {
@@ -185,6 +184,8 @@ public class StartMenu : MonoBehaviour
                 probation.SetActive(false);
                 LockImage.sprite = Resources.Load<Sprite>("Lock/Choose");
                 Character.GetComponent<SpriteRenderer>().color = Color.white;
+                LockImage.SetNativeSize();
+                return;
             }
             if (wincount >= 20)
             {
@@ -194,6 +195,8 @@ public class StartMenu : MonoBehaviour
                     probation.SetActive(false);
                     LockImage.sprite = Resources.Load<Sprite>("Lock/Choose");
                     Character.GetComponent<SpriteRenderer>().color = Color.white;
+                    LockImage.SetNativeSize();
+                    return;
                 }
             }
         }

@@ -19,6 +19,11 @@ public class move : MonoBehaviour
         EasyTouch.On_SwipeEnd += EasyTouch_On_SwipeEnd;
         rigid = GetComponent<Rigidbody2D>();
     }
+    void OnDestroy()
+    {
+        EasyTouch.On_Swipe -= EasyTouch_On_Swipe;
+        EasyTouch.On_SwipeEnd -= EasyTouch_On_SwipeEnd;
+    }
     private void EasyTouch_On_Swipe(Gesture gesture)
     {
         // The start point is kept from the first callback of each swipe, so the direction runs

@@ -65,6 +65,11 @@ public class MenuTests : GameTest
         Assert.Equal(Color.white, character.GetComponent<SpriteRenderer>().color);
         Assert.Equal("Lock/Choose", SpriteOf(Get(scene.startMenu, "LockImage")));
         Assert.True(scene.startMenu.GetComponent<StartMenu>().playBtn.interactable);
+        PlayerPrefs.SetInt("win", 10); // ten wins open Purple, whatever its stored unlock says
+        Open();
+        Do("tap Left", "tap Left");
+        Assert.Equal(Color.white, Get(scene.startMenu, "Character").GetComponent<SpriteRenderer>().color);
+        Assert.True(scene.startMenu.GetComponent<StartMenu>().playBtn.interactable);
     }
 
     [Fact]

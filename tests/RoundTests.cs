@@ -52,6 +52,9 @@ public class RoundTests : GameTest
         Assert.Equal(new Vector2(2.5f, 0), player.rigid.velocity);
         Assert.Equal(90, player.transform.eulerAngles.z, 3);
         Assert.Equal(new Vector2(3, 0), mover.GetComponent<Rigidbody2D>().velocity);
+        Open(); // the mover goes with the old scene and no longer hears swipes
+        Do("swipe 0 200");
+        Assert.Equal(90, mover.transform.eulerAngles.z, 3);
     }
 
     [Fact]

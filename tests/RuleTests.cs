@@ -41,6 +41,11 @@ public class RuleTests : GameTest
         (nodes[0].links, nodes[1].links, nodes[2].links, nodes[3].links) = (new() { 2, 1 }, new() { 0, 3 }, new() { 0, 3 }, new() { 1, 2 });
         Assert.Equal(("(0.00, 0.00) (1.00, 1.00) (2.00, 0.00)", true), Search(nodes, 3));
         Assert.Equal(("", false), Search(System.Array.ConvertAll(at, p => new PathNode(p)), 4));
+        // 4 is opened through 3 first; the cheaper way through 2 and 1 is found while it is still open.
+        at = new[] { new Vector2(0, 0), new Vector2(-2, 0), new Vector2(-2, 2), new Vector2(1, -3), new Vector2(0, 1), new Vector2(6, 0) };
+        nodes = System.Array.ConvertAll(at, p => new PathNode(p));
+        (nodes[0].links, nodes[1].links, nodes[2].links, nodes[3].links, nodes[4].links) = (new() { 2, 3 }, new() { 2, 3, 4 }, new() { 0, 1 }, new() { 0, 1, 4 }, new() { 1, 3, 5 });
+        Assert.Equal(("(0.00, 0.00) (-2.00, 2.00) (-2.00, 0.00) (0.00, 1.00) (6.00, 0.00)", true), Search(nodes, 5));
     }
 
     [Fact]

@@ -92,12 +92,17 @@ namespace UnityEngine
             }
         }
 
-        // Ends the scene: every object is deactivated (its scripts get OnDisable) and forgotten.
+        // Ends the scene: every object is deactivated (its scripts get OnDisable), destroyed (OnDestroy
+        // for the scripts that woke) and forgotten.
         public static void Clear()
         {
             foreach (GameObject root in GameObject.all.Where(o => o.transform.parent == null).ToList())
             {
                 root.SetActive(false);
+            }
+            foreach (MonoBehaviour script in GameObject.all.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(s => s.awoken).ToList())
+            {
+                script.Call("OnDestroy");
             }
             GameObject.all.Clear();
             Coroutine.running.Clear();

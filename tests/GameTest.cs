@@ -29,9 +29,8 @@ public abstract class GameTest : IDisposable
 
     protected Scene Open()
     {
-        // Statics that a real run starts with once.
+        // A static that a real run starts with once.
         MapControl.mapList.Clear();
-        GameScene.time = 3;
         scene = new Scene();
         Do("wait 0.1");
         return scene;

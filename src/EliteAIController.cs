@@ -5,7 +5,7 @@ public class EliteAIController : MonoBehaviour
 {
 
     Rigidbody2D rigid;
-    Transform traget;
+    Transform target;
 
     // Use this for initialization
     void Start () {
@@ -16,7 +16,7 @@ public class EliteAIController : MonoBehaviour
     void Update () {
         if (!GetComponent<Character>().isDead)
         {
-            if (traget == null)
+            if (target == null)
             {
                 // Radius 100 cast upward with no distance given, so it has no length limit in that
                 // direction.
@@ -28,14 +28,14 @@ public class EliteAIController : MonoBehaviour
                         // Skip own collider, which the cast starts inside.
                         if (hits[i].transform != transform && hits[i].transform.tag == "Player")
                         {
-                            traget = hits[i].transform;
+                            target = hits[i].transform;
                         }
                     }
                 }
             }
             else
             {
-                rigid.velocity = (traget.position - transform.position).normalized;
+                rigid.velocity = (target.position - transform.position).normalized;
                 if (rigid.velocity != Vector2.zero)
                 {
                     float angle;
@@ -53,9 +53,9 @@ public class EliteAIController : MonoBehaviour
                 }
             }
             // A deactivated target is cleared so the next frame searches again.
-            if (traget != null && !traget.gameObject.activeInHierarchy)
+            if (target != null && !target.gameObject.activeInHierarchy)
             {
-                traget = null;
+                target = null;
             }
         }
     }

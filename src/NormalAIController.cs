@@ -5,14 +5,14 @@ public class NormalAIController : MonoBehaviour
     float speed = 3;
     public bool isControl = true;
     Rigidbody2D rigid;
-    Transform traget;
+    Transform target;
     /// <summary>
     /// Reset on every enable so a re-enabled enemy is controllable and holds no old target.
     /// </summary>
     public void OnEnable()
     {
         isControl = true;
-        traget = null;
+        target = null;
     }
     // Use this for initialization
     void Start () {
@@ -23,7 +23,7 @@ public class NormalAIController : MonoBehaviour
         // While isControl is false nothing here runs, so the body keeps its last velocity.
         if (!GetComponent<Character>().isDead && isControl)
         {
-            if (traget == null)
+            if (target == null)
             {
                 RaycastHit2D[] hits = Physics2D.CircleCastAll(transform.position, 100, Vector2.up);
                 if (hits != null)
@@ -34,17 +34,17 @@ public class NormalAIController : MonoBehaviour
                         {
                             // Keep the nearest Player hit. The search runs only while no target is
                             // held.
-                            if (traget == null)
+                            if (target == null)
                             {
-                                traget = hits[i].transform;
+                                target = hits[i].transform;
                             }
                             else
                             {
                                 float dista = Vector2.Distance(transform.position, hits[i].transform.position);
-                                float distb = Vector2.Distance(transform.position, traget.position);
+                                float distb = Vector2.Distance(transform.position, target.position);
                                 if (dista < distb)
                                 {
-                                    traget = hits[i].transform;
+                                    target = hits[i].transform;
                                 }
                             }
 
@@ -54,7 +54,7 @@ public class NormalAIController : MonoBehaviour
             }
             else
             {
-                rigid.velocity = (traget.position - transform.position).normalized * speed;
+                rigid.velocity = (target.position - transform.position).normalized * speed;
                 if (rigid.velocity != Vector2.zero)
                 {
                     float angle;
@@ -72,9 +72,9 @@ public class NormalAIController : MonoBehaviour
                 }
             }
             // A dead target is dropped so the next step searches again.
-            if (traget != null && traget.gameObject.GetComponent<Character>().isDead)
+            if (target != null && target.gameObject.GetComponent<Character>().isDead)
             {
-                traget = null;
+                target = null;
             }
         }
     }

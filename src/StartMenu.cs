@@ -302,7 +302,7 @@ public class StartMenu : MonoBehaviour
     }
     private int wincount;
     private string ClickObject;
-    private GameObject CliclgameObject;
+    private GameObject ClickGameObject;
     private void OnDisable()
     {
         foreach (GameObject obj in StarList)

@@ -124,11 +124,11 @@ public class PlayerCntroller : Character {
                 // Skins unlock at 10 and 20 wins, only if not already owned.
                 if (count >= 10 && PlayerPrefs.GetInt("Purple",0) == 0)
                 {
-                    Tool.SetSkin(global::Skin.Purple);
+                    Tool.SetSkin(Skin.Purple);
                 }
                 if (count >= 20 && PlayerPrefs.GetInt("Yellow", 0) == 0)
                 {
-                    Tool.SetSkin(global::Skin.Yellow);
+                    Tool.SetSkin(Skin.Yellow);
                 }
                 isRecord = true;
             }
@@ -241,7 +241,7 @@ public class PlayerCntroller : Character {
     public void CaremaChange(int n)//摄像机变化
     {
         // Zooms out by a fixed 0.2 on every growth regardless of n.
-        Camera.main.orthographicSize += (0.2f);
+        Camera.main.orthographicSize += 0.2f;
     }
 
     //获取子物体的碰撞

@@ -252,7 +252,7 @@ public class RankScript : MonoBehaviour
         grade.sprite = Resources.Load<Sprite>(SpritePath + currentGrade);
         grade.SetNativeSize();
         // Alpha 1 highlights the held rank in the rank list; OnDisable sets it back to 0.
-        Rank.transform.Find(currentGrade).Find("Image").GetComponent<Image>().color = new Color(1, 1, 1, 1);
+        Rank.transform.Find(currentGrade).Find("Image").GetComponent<Image>().color = Color.white;
     }
 
     public void StarShow()

@@ -234,7 +234,7 @@ public class StartMenu : MonoBehaviour
             probation.SetActive(false);
             LockImage.sprite = Resources.Load<Sprite>("Lock/Choose");
             LockImage.SetNativeSize();
-            Character.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
+            Character.GetComponent<SpriteRenderer>().color = Color.white;
             playBtn.interactable = true;
         }
     }

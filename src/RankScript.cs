@@ -51,8 +51,8 @@ public class RankScript : MonoBehaviour
         GameObject four = starManage.transform.Find("Four").gameObject;
         GameObject five = starManage.transform.Find("Five").gameObject;
 
-        // This reverse order is what the setFalse indexes depend on; reordering these adds shifts
-        // every digit.
+        // This reverse order is what the setFalse indexes depend on; reordering these Add calls
+        // shifts every digit.
         StarList.Add(five);
         StarList.Add(four);
         StarList.Add(three);
@@ -132,8 +132,8 @@ public class RankScript : MonoBehaviour
             {
                 StopAllCoroutines();
             }
-            // Each branch checks that the number below 1000, 10000 or 100000 fits the tip with 3,
-            // 4 or 5 digit slots.
+            // show picks the tip with 3, 4 or 5 digit slots by whether the number is below 1000,
+            // 10000 or 100000.
             StartCoroutine(show(clickGradeStarNumber));
         }
     }
@@ -141,7 +141,7 @@ public class RankScript : MonoBehaviour
     {
         star.SetActive(false);
         GameObject showObject = null;//要显示的
-        // Needs below 100 still go through this three-digit tip, so 200 shows as 2, 0, 0, and a
+        // Needs below 1000 go through this three-digit tip, so 200 shows as 2, 0, 0, and a
         // value like 50 would show a leading 0.
         if (number / 1000 == 0)
         {
